@@ -15,15 +15,16 @@ namespace Assets.Code
             transform.localScale = transform.localScale + new Vector3(scaleToAdd, scaleToAdd, 0);
 
             var parentNode = rootNode.GetParent() as RootNode;
+            var grandparentNode = parentNode?.GetParent() as RootNode;
 
-            if (parentNode != null)
+            if (grandparentNode != null)
             {
-                // The child's index in the parent's list is used as a transform child index, which
-                // assumes the two orders match.
-                var index = parentNode.GetChildren().Select((x, l) => (x, l)).Where(x => x.Item1.Equals(rootNode)).First().Item2;
+                // The segment leading to the parent is the grandparent's transform child at the
+                // parent's index in the grandparent's list, which assumes the two orders match.
+                var index = grandparentNode.GetChildren().Select((x, l) => (x, l)).Where(x => x.Item1.Equals(parentNode)).First().Item2;
 
-                // The thickening recurses up to the top node, so every ancestor segment grows too.
-                parentNode.transform.GetChild(index).GetComponent<ScaleAdjuster>().ScaleAdjust(parentNode, rootNode);
+                // The thickening recurses up to the top node, so every ancestor segment grows once.
+                grandparentNode.transform.GetChild(index).GetComponent<ScaleAdjuster>().ScaleAdjust(parentNode, rootNode);
             }
         }
     }
