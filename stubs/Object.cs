@@ -37,15 +37,14 @@ namespace UnityEngine
         /// </summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var component = original as Component;
+            var source = component == null ? original as GameObject : component.gameObject;
             var clone = source.Clone();
             clone.transform.position = position;
             clone.transform.rotation = rotation;
             Engine.Awaken(clone);
 
-            return original is GameObject
-                ? (T)(Object)clone
-                : (T)(Object)clone.components[source.components.IndexOf((Component)(Object)original)];
+            return (T)(component == null ? clone : (Object)clone.components[source.components.IndexOf(component)]);
         }
 
         public static void Destroy(Object obj) => Engine.Destroy(obj);
