@@ -110,12 +110,10 @@ namespace Tests
 
             Assert.InRange(resources.Count(r => r.GetResourceTypeName() == "Water"), 1, 11);
             Assert.InRange(resources.Count(r => r.GetResourceTypeName() == "Growth"), 1, 9);
-            foreach (var p in resources.Select(r => r.transform.position))
-            {
-                Assert.True(p.x >= low.x && p.x <= high.x && p.y >= low.y && p.y <= high.y && p.z == 0, p.ToString());
-                // A new resource removes those within 1 of it, and each is 0.5 wide.
-                Assert.DoesNotContain(resources, r => r.transform.position.ToString() != p.ToString() && Vector3.Distance(r.transform.position, p) <= 1.5f);
-            }
+            var positions = resources.Select(r => r.transform.position).ToList();
+            Assert.All(positions, p => Assert.True(p.x >= low.x && p.x <= high.x && p.y >= low.y && p.y <= high.y && p.z == 0));
+            // A new resource first removes those within 1 of it, and each is 0.5 wide.
+            Assert.All(positions, p => Assert.Single(positions, q => Vector3.Distance(p, q) <= 1.5f));
         }
 
         [Fact]
