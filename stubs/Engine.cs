@@ -103,7 +103,7 @@ namespace UnityEngine
             }
 
             var gameObject = (GameObject)obj;
-            gameObject.transform.Detach();
+            gameObject.transform.SetParent(null, false);
             scene.Remove(gameObject);
             for (var i = 0; i < gameObject.transform.childCount; i++)
                 Remove(gameObject.transform.GetChild(i).gameObject);

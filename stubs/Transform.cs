@@ -64,8 +64,6 @@ namespace UnityEngine
                 0);
         }
 
-        internal void Detach() => parent?.children.Remove(this);
-
         private static Vector3 Divide(Vector3 a, Vector3 b) => new(a.x / b.x, a.y / b.y, a.z / b.z);
     }
 }
