@@ -72,7 +72,7 @@ namespace Example
             return true;
         }
 
-        private static string Hud()
+        public static string Hud()
             => string.Join("  ", Object.FindObjectsOfType<TMP_Text>().Select(t => $"{t.name} {t.text}"));
 
         private static void Look()

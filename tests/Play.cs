@@ -78,7 +78,7 @@ namespace Tests
             Key(KeyCode.Space);
         }
 
-        public static string Hud() => string.Join("  ", Object.FindObjectsOfType<TMP_Text>().Select(t => $"{t.name} {t.text}"));
+        public static string Hud() => Program.Hud();
 
         public static long Energy() => long.Parse(Object.FindObjectsOfType<TMP_Text>().Single(t => t.name == "energy").text);
 
