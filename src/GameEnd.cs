@@ -15,7 +15,7 @@ public class GameEnd : MonoBehaviour
     // Update is called once per frame
     public void Update()
     {
-        if (Input.GetKeyDown(KeyCode.R))
+        if (gameIsEnded && Input.GetKeyDown(KeyCode.R))
         {
             // Scene index 0 is reloaded, which resets all scene state.
             SceneManager.LoadScene(0);

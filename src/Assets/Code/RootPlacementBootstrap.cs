@@ -41,8 +41,9 @@ namespace Assets.Code
                 GetComponent<BehaviourFactoryBootstrap>().GetRootBehaviourFactory(),
                 () =>
                 {
-                    // If the ray misses, hit stays default and its point is the world origin.
-                    Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, MAX_RAYCAST_LENGTH, positionMask);
+                    // If the ray misses, the prototype stays where it is.
+                    if (!Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, MAX_RAYCAST_LENGTH, positionMask))
+                        return placement.GetPrototypeRenderer().transform.position;
 
                     return hit.point;
                 },

@@ -40,8 +40,8 @@ namespace Assets.Code
         private void CalculateDepthAndEnd()
         {
             // The comparator returns the sign of the y difference, so the last element has the
-            // highest y; nearly equal values can truncate to 0.
-            nodes.Sort((x, y) => (int)Mathf.Sign(x.GetPosition().y - y.GetPosition().y));
+            // lowest y, the deepest node.
+            nodes.Sort((x, y) => (int)Mathf.Sign(y.GetPosition().y - x.GetPosition().y));
 
             // Depth is the vertical distance from the starting node, taken as an absolute value.
             var currentDepth = Mathf.Abs((nodes[^1].GetPosition() - rootNode.GetPosition()).y);
