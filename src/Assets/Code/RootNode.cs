@@ -10,7 +10,7 @@ namespace Assets.Code
         /// <summary>
         /// The parent is held weakly, so a child never keeps its parent alive.
         /// </summary>
-        private readonly WeakReference<IRootNode> rootNode = new(null);
+        private readonly WeakReference<IRootNode> parent = new(null);
         private IRootBehaviour behaviour;
 
         private readonly List<IRootNode> children = new();
@@ -66,7 +66,7 @@ namespace Assets.Code
 
         public IRootNode GetParent()
         {
-            rootNode.TryGetTarget(out IRootNode n);
+            parent.TryGetTarget(out IRootNode n);
 
             return n;
         }
@@ -74,10 +74,10 @@ namespace Assets.Code
         public void AssignParent(IRootNode n)
         {
             // Once a live parent is set it is never replaced.
-            if (rootNode.TryGetTarget(out _))
+            if (parent.TryGetTarget(out _))
                 return;
 
-            rootNode.SetTarget(n);
+            parent.SetTarget(n);
         }
 
         public void AssignRootBehaviour(IRootBehaviour behaviour)

@@ -8,9 +8,9 @@ namespace Assets.Code
         [SerializeField]
         private TreeManagementBootstrap treeManagementBootstrap;
         [SerializeField]
-        private Assets.Code.ScoreCounter scoreCounter;
+        private ScoreCounter scoreCounter;
         
-        private TreeManagement t;
+        private TreeManagement treeManagement;
         [SerializeField]
         private TMP_Text waterVal;
         [SerializeField]
@@ -27,7 +27,7 @@ namespace Assets.Code
         /// </summary>
         public void Awake()
         {
-            t = treeManagementBootstrap.GetTreeManagement();
+            treeManagement = treeManagementBootstrap.GetTreeManagement();
             scoreCounter.AddMaxDepthChangedListener(UpdateScore);
         }
 
@@ -45,11 +45,11 @@ namespace Assets.Code
         /// </summary>
         public void Update()
         {
-            waterVal.text = t.GetWaterSupply().ToString();
-            nutVal.text = t.GetGrowth().ToString();
-            energyVal.text = t.GetEnergyTotal().ToString();
+            waterVal.text = treeManagement.GetWaterSupply().ToString();
+            nutVal.text = treeManagement.GetGrowth().ToString();
+            energyVal.text = treeManagement.GetEnergyTotal().ToString();
             // The drain value is shown wrapped in the ln(...) label text.
-            energyUpkeep.text = "ln(" + t.GetEnergyDrain().ToString() +")";
+            energyUpkeep.text = "ln(" + treeManagement.GetEnergyDrain().ToString() +")";
         }
     }
 }
