@@ -71,8 +71,6 @@ namespace Assets.Code
                 rn =>
                 {
                     Destroy(rn.gameObject);
-
-                    return;
                 }
             );
         }

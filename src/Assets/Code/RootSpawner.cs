@@ -1,4 +1,3 @@
-using Assets.Code;
 using UnityEngine;
 
 namespace Assets.Code
@@ -12,7 +11,7 @@ namespace Assets.Code
         {
             GetComponent<RootPlacementBootstrap>()
                 .GetRootPlacement()
-                .AddRootPlacementListener((rn, parent) => SpawnRoot(rn, ((RootNode)parent)));
+                .AddRootPlacementListener((rn, parent) => SpawnRoot(rn, (RootNode)parent));
         }
 
         private void SpawnRoot(RootNode node, RootNode parent)
