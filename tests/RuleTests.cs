@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rules that the jobs rest on.
+    /// The rules that the game rests on.
     /// </summary>
     public class RuleTests
     {

@@ -10,9 +10,9 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// One test for each job of the game, played through scene 0.
+    /// One test for each thing the game does, played through scene 0.
     /// </summary>
-    public class JobTests
+    public class GameTests
     {
         private const string StartHud = "water 1  growth 1  energy 50  upkeep ln(0)  depth 0";
         private static readonly Vector3 Start = Vector3.zero;
