@@ -26,11 +26,9 @@ public class ResourcesPlacement : MonoBehaviour
     {
         foreach (var obj in resourcesPrefabs)
         {
-            var newObj = obj;
-
             // The int overload of Random.Range excludes its maximum, so maxSpawnQuantity itself is
             // never rolled.
-            int numberOfResources = Random.Range(newObj.minSpawnQuantity, newObj.maxSpawnQuantity);
+            int numberOfResources = Random.Range(obj.minSpawnQuantity, obj.maxSpawnQuantity);
 
             for (int i = 0; i < numberOfResources; i++)
             {
@@ -42,16 +40,16 @@ public class ResourcesPlacement : MonoBehaviour
 
                 // The curve is sampled at negated y, so its x axis is depth below zero; a curve
                 // value of 30 lets roughly 30 percent of candidates through.
-                if (randomNumber > newObj.spawnChance.Evaluate(-posToSpawn.y))
+                if (randomNumber > obj.spawnChance.Evaluate(-posToSpawn.y))
                     continue;
 
                 posToSpawn.z = 0;
 
                 // Objects on maskToDelete near the new spot are removed first, so later prefabs in
                 // the list replace earlier ones that overlap them.
-                DeleteResourcesAround(posToSpawn, newObj.rangeToDelete);
+                DeleteResourcesAround(posToSpawn, obj.rangeToDelete);
 
-                Instantiate(newObj.prefab, posToSpawn + newObj.offset, Quaternion.Euler(Random.Range(0, newObj.randomRot.x), Random.Range(0, newObj.randomRot.y), Random.Range(0, newObj.randomRot.z)));
+                Instantiate(obj.prefab, posToSpawn + obj.offset, Quaternion.Euler(Random.Range(0, obj.randomRot.x), Random.Range(0, obj.randomRot.y), Random.Range(0, obj.randomRot.z)));
             }
         }
     }
